@@ -132,7 +132,7 @@ public class DialogBox : MonoBehaviour
 		"But how..."
 	};
 	
-	private int eighthDialogIconsIndex = 1;
+	private int eighthDialogIconsIndex = 0;
 	private bool eighthDialogCanWaitTime = false;
 	#endregion
 
@@ -172,6 +172,8 @@ public class DialogBox : MonoBehaviour
 	{
 		this.DialogIndex = dialogIndex;
 		this.phrasesIndex = -1;
+		// A running dialog's phrase timer is dropped, so each phrase of the new one stays its full time.
+		StopAllCoroutines();
 
 		// An index outside 0 to 7 keeps the previous phrases; before any valid dialog phrases is
 		// null and NextDialog would throw.
