@@ -136,6 +136,9 @@ public class CharacterManager : MonoBehaviour
 
 	public void TakeDamage(int damage)
 	{
+		// A dead player takes no more damage, so Death and its Die coroutine run once.
+		if(IsDead)
+			return;
 		Health -= damage;
 		if(Health <= 0)
 		{

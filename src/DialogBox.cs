@@ -226,6 +226,7 @@ public class DialogBox : MonoBehaviour
 		this.NextDialog ();
 
 		this.isOpening = true;
+		this.isClosing = false;
 	}
 
 	private void NextDialog()

@@ -9,7 +9,7 @@ public class LavaScript : MonoBehaviour
         if(other != null && other.gameObject.layer == 10)
         {
             if(!other.gameObject.GetComponentInParent<CharacterManager>().IsDead)
-                other.gameObject.GetComponent<CharacterManager>().TakeDamage(500);
+                other.gameObject.GetComponentInParent<CharacterManager>().TakeDamage(500);
         }
     }
 }

@@ -126,6 +126,8 @@ public class GameTests
 		CharacterManager.Current.TakeDamage(60);
 		Assert.Equal((true, 0f), (CharacterManager.Current.IsDead, Health));
 		Assert.Null(camera.parent);
+		CharacterManager.Current.TakeDamage(5);
+		Assert.Single(player.GetComponentInChildren<Animator>().triggers, "Die");
 		Input.SetAxis("Vertical", 1);
 		Scenes.Run(1.9f);
 		Input.SetAxis("Vertical", 0);
@@ -151,6 +153,9 @@ public class GameTests
 		float scale = strip.GetComponent<MeshRenderer>().material.mainTextureScale.y;
 		Assert.InRange(scale, 0.99f, 1.01f);
 		Assert.NotEqual(1, scale);
+		var body = new GameObject("Body", typeof(Collider)) { layer = 10 };
+		body.transform.SetParent(player.transform);
+		Engine.Touch(body, lava);
 		Engine.Touch(player, lava);
 		Scenes.Frame();
 		Assert.True(CharacterManager.Current.IsDead);

@@ -33,7 +33,11 @@ public class RoomTests
 		Assert.Null(GameObject.Find("Room2"));
 		Scenes.Run(10);
 		Assert.NotNull(GameObject.Find("Room2"));
-		Scenes.Run(1.6f);
+		Scenes.Run(0.5f);
+		Engine.Touch(player, GameObject.Find("Room2Trigger"));
+		Scenes.Run(2);
+		Assert.Equal(1, box.SliderComponent.value);
+		Scenes.Run(9.6f);
 		Assert.Equal(0.2f, box.SliderComponent.value);
 	}
 
