@@ -59,7 +59,7 @@ public class AspectUtility : MonoBehaviour
 	public static void SetCamera()
 	{
 		// Get current aspect ratio
-		var screenAspectRatio = (float)Screen.width / (float)Screen.height;
+		var screenAspectRatio = (float)Screen.width / Screen.height;
 
 		// Both ratios are truncated to two decimals before comparing, so a screen within about
 		// 0.01 of 16:9 (e.g. 1366x768 gives 1.778 against 1.777) is treated as an exact match with
@@ -77,7 +77,7 @@ public class AspectUtility : MonoBehaviour
 		{
 			// The current aspect ratio is wider than expected. Make the camera render with a viewport slightly narrower than its own size, adding letterbox in both sides (if the aspect ratio is wider, pillarbox if taller).
 			float viewportWidth = 1.0f - (wantedAspectRatio / screenAspectRatio);
-			cam.rect = new Rect(viewportWidth / 2.0f, 0.0f, 1.0f - viewportWidth, 1.0f);;
+			cam.rect = new Rect(viewportWidth / 2.0f, 0.0f, 1.0f - viewportWidth, 1.0f);
 		}
 		else // The current aspect ratio is narrower than wanted.
 		{
